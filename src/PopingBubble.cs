@@ -21,8 +21,7 @@ public class PopingBubble : MonoBehaviour {
 		float randomx = Random.Range (-370f, 370f);
 		float randomy = Random.Range (320f, 500f);
 		Vector3 spawnpos = new Vector3 (randomx, randomy, 0);
-		// Counted up as each bubble appears, so popping before all spawn can reach 0 early.
-		ActiveBubbleCount = 0;
+		ActiveBubbleCount = bubblespool.Count;
 		for (int i = 0; i < bubblespool.Count; i++) {
 			randomx = Random.Range (-370f, 370f);
 			randomy = Random.Range (320f, 500f);
@@ -31,7 +30,6 @@ public class PopingBubble : MonoBehaviour {
 			bubblespool [i].transform.localPosition = spawnpos;
 			bubblespool [i].transform.GetChild (0).gameObject.SetActive (true);
 			bubblespool [i].gameObject.SetActive (true);
-			ActiveBubbleCount++;
 			yield return new WaitForSeconds (0.1f);
 		}
 	}

@@ -29,15 +29,16 @@ public class ResetPopingBubble : MonoBehaviour {
 
 
 	/// <summary>
-	/// A popped bubble reaching the panel decrements the count again, so the count can drop below 0
-	/// and the Next punch then does not fire.
+	/// A bubble reaching the panel leaves; it is counted down here only when it was not popped.
 	/// </summary>
 	void OnCollisionEnter2D(Collision2D coll){
 		if (coll.gameObject.name == "PanelCollider") {
 			gameObject.SetActive (false);
-			PopingBubble.ActiveBubbleCount--;
-			if (PopingBubble.ActiveBubbleCount == 0) {
-				GameController.Instance.Btn_next.transform.DOPunchScale (Vector3.one * 0.5f, 0.3f, 3, 1);
+			if (transform.GetChild (0).gameObject.activeSelf) {
+				PopingBubble.ActiveBubbleCount--;
+				if (PopingBubble.ActiveBubbleCount == 0) {
+					GameController.Instance.Btn_next.transform.DOPunchScale (Vector3.one * 0.5f, 0.3f, 3, 1);
+				}
 			}
 		}
 	}
