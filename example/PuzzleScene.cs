@@ -137,9 +137,10 @@ public class PuzzleScene {
 		string state = "screen " + UI.CurrentScreen + " (shown: " + string.Join(", ", shown) + ")";
 		if (Game.GetSelectedObj.gameObject.activeInHierarchy) {
 			state += " | picture " + Game.GetSelectedObj.name;
-			for (int i = 1; Part(i) != null; i++) {
-				DragHandler handler = Part(i).GetComponent<DragHandler>();
-				state += " | Part_" + i + " " + Part(i).position + " outline " + handler.Target.position + (handler.isDropped ? " placed" : "");
+			Transform part;
+			for (int i = 1; (part = Part(i)) != null; i++) {
+				DragHandler handler = part.GetComponent<DragHandler>();
+				state += " | " + part.name + " " + part.position + " outline " + handler.Target.position + (handler.isDropped ? " placed" : "");
 			}
 			state += " | word \"" + Game.txt_ObjectWrod.text + "\" at x " + Game.txt_ObjectWrod.transform.position.x + " | next " + (Game.Btn_next.activeSelf ? "shown" : "hidden") + " | bubbles " + PopingBubble.ActiveBubbleCount;
 		}
