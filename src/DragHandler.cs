@@ -46,7 +46,7 @@ public class DragHandler : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndD
             Vector3 mp = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             mp.z = -5;
             transform.position = mp;
-            float distance = Vector2.Distance(new Vector2(transform.transform.position.x,transform.transform.position.y),new Vector2(Target.position.x, Target.position.y ));
+            float distance = Vector2.Distance(new Vector2(transform.position.x,transform.position.y),new Vector2(Target.position.x, Target.position.y ));
             // Distance uses x and y only; an offset of (0.5, 0.5) is about 0.707, so it does not
             // snap.
             if(distance < 0.7f)
@@ -58,8 +58,6 @@ public class DragHandler : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndD
                 itemBeginDragged.GetComponent<CanvasGroup>().interactable = false;
                 GameController.Instance.PS_OnPlacepartSucess.transform.position = Target.position;
                 GameController.Instance.PS_OnPlacepartSucess.Play();
-                itemBeginDragged.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
-                itemBeginDragged.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
                 itemBeginDragged.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
                 GameController.PlacedPartCount++;
                 // Cleared before the callback, so handlers never see this piece as dragged.
