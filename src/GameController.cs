@@ -75,7 +75,7 @@ public class GameController : MonoBehaviour {
 			
 			// Copies keep world position (true) and the same parent, so each starts exactly over
 			// its outline before scattering.
-			Transform objDragParts = (Transform)Instantiate (Oreginalparts [i],Oreginalparts [i].parent,true);
+			Transform objDragParts = Instantiate (Oreginalparts [i],Oreginalparts [i].parent,true);
 
 			//set original object transparent
 			Oreginalparts [i].GetComponent<Image> ().color = new Color (0, 0, 0, 0);
