@@ -29,7 +29,7 @@ public class PopingBubble : MonoBehaviour {
 			bubblespool [i].GetComponent<Rigidbody2D> ().drag = Random.Range (0.2f, 0.8f);
 			bubblespool [i].transform.localPosition = spawnpos;
 			bubblespool [i].transform.GetChild (0).gameObject.SetActive (true);
-			bubblespool [i].gameObject.SetActive (true);
+			bubblespool [i].SetActive (true);
 			yield return new WaitForSeconds (0.1f);
 		}
 	}

@@ -30,7 +30,6 @@ namespace UnityEngine {
 		List<Component> components = new List<Component>();
 		public bool activeSelf { get; private set; } = true;
 		public Transform transform => (Transform)components[0];
-		public GameObject gameObject => this;
 		public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
 		public GameObject(string name, params Type[] types) {
